@@ -304,6 +304,10 @@ namespace Prova
                             planets[indexplanet].vel = (float)Convert.ToDouble(tempread2[1]);
                             planets[indexplanet].type = Convert.ToInt32(tempread2[2]);
                             planets[indexplanet].dist = Convert.ToInt32(tempread2[3]);
+                            planets[indexplanet].dir = Convert.ToInt32(tempread2[4]);
+                            conf = leggi.ReadLine();
+                            string[] temprot = conf.Split('/');
+                            planets[indexplanet].rotpoint = new Vector2(Convert.ToInt32(temprot[0]), Convert.ToInt32(temprot[1]));
                             indexplanet++;
                             #endregion
                             break;
@@ -657,7 +661,7 @@ namespace Prova
             }
             catch
             {
-                loadlevel("content\\levels\\null.txt");
+                loadlevel("content/levels/null.txt");
                 MessageBox.Show("Format level not supported\nLine error: " + Convert.ToString(lineerror) + "\nError text: " + conf, "Alone", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             planetdependencies = new int[planetcount];

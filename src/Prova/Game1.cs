@@ -62,9 +62,9 @@ namespace Prova
                 for (int i = 0; i < f.temp.Length; i++)
                 {
                     avanzamento.Write(f.temp[i]);
-                    if (i != f.temp.Length)
+                    if (i != f.temp.Length - 1)
                     {
-                        avanzamento.Write(",");
+                        avanzamento.Write("/");
                     }
                 }
                 avanzamento.Write("\n");
@@ -154,20 +154,20 @@ namespace Prova
                 spriteBatch.Draw(p256, new Vector2(17f * 16f, 10.75f * 16f), Color.White);
                 spriteBatch.DrawString(font, "Download livelli", new Vector2(300, 500), Color.White);
                 spriteBatch.End();
-                Client.DownloadFile("http://levelserver.example/alonet/files.txt", Application.StartupPath + "\\files.txt");
-                an = new StreamReader(Application.StartupPath + "\\files.txt");
+                Client.DownloadFile("http://levelserver.example/alonet/files.txt", Application.StartupPath + "/files.txt");
+                an = new StreamReader(Application.StartupPath + "/files.txt");
                 numtxt = Convert.ToInt32(an.ReadLine());
                 an.Close();
                 for (int i = 0; i < numtxt; i++)
                 {
-                    Client.DownloadFile("http://levelserver.example/alonet/" + i + ".txt", Application.StartupPath + "\\content\\levels\\alonet\\" + i + ".txt");
+                    Client.DownloadFile("http://levelserver.example/alonet/" + i + ".txt", Application.StartupPath + "/content/levels/alonet/" + i + ".txt");
                 }
-                filenames = Directory.GetFiles(Application.StartupPath + "\\content\\levels\\alonet");
+                filenames = Directory.GetFiles(Application.StartupPath + "/content/levels/alonet");
                 alonetlevels = filenames.Length;
                 intfile = rnd.Next(filenames.Length);
                 alonetlevel();
                 gametype = 0;
-                File.Delete(Application.StartupPath + "\\files.txt");
+                File.Delete(Application.StartupPath + "/files.txt");
             }
             catch
             {
@@ -176,7 +176,7 @@ namespace Prova
         }
         public void alonetlevel()
         {
-            loadlevel(Application.StartupPath + "\\content\\levels\\alonet\\" + Convert.ToString(rnd.Next(alonetlevels)) + ".txt");
+            loadlevel(Application.StartupPath + "/content/levels/alonet/" + Convert.ToString(rnd.Next(alonetlevels)) + ".txt");
         }
         public Cue Play(string Name)
         {
@@ -246,9 +246,11 @@ namespace Prova
         {
             if (e.Connection.Status == NetConnectionStatus.Connected)
             {
+                together = true;
             }
             if (e.Connection.Status == NetConnectionStatus.Disconnected)
             {
+                together = false;
             }
         }
 
@@ -256,9 +258,11 @@ namespace Prova
         {
             if (e.Connection.Status == NetConnectionStatus.Connecting)
             {
+                together = true;
             }
             if (e.Connection.Status == NetConnectionStatus.Disconnected)
             {
+                together = false;
             }
         }
 

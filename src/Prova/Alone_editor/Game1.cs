@@ -37,7 +37,7 @@ namespace Prova
                 if ((this.endposition != this.startposition) && (this.endposition != this.positioncheck) && (this.endposition != new Vector2(-2200f, -1470f)))
                 {
                     this.savelevel("temp.txt");
-                    Process.Start(@"content\levels\alonet.exe");
+                    Process.Start(@"content/levels/alonet.exe");
                 }
                 else
                 {
@@ -49,7 +49,7 @@ namespace Prova
             {
                 if (this.endposition == this.gplanet)
                 {
-                    this.loadlevel(Application.StartupPath + @"\content\levels\alonet\" + Convert.ToString(this.rnd.Next(this.alonetlevels)) + ".txt");
+                    this.loadlevel(Application.StartupPath + @"/content/levels/alonet/" + Convert.ToString(this.rnd.Next(this.alonetlevels)) + ".txt");
                 }
             }
             foreach (Prova.tempo drop in this.meteo)
@@ -450,7 +450,7 @@ namespace Prova
                     this.pause = false;
                     this.canmp3fade = true;
                     this.mp3fade(9000);
-                    this.loadlevel(@"content\levels\newtitle.txt");
+                    this.loadlevel(@"content/levels/newtitle.txt");
                     this.canedit = false;
                     this.totsecret = 0;
                     this.alonetactive = false;
@@ -668,7 +668,7 @@ namespace Prova
                                     this.mp3fade(0x26ac);
                                     this.canedit = false;
                                     this.timeidle = 0;
-                                    StreamReader reader = new StreamReader(@"content\save.dat");
+                                    StreamReader reader = new StreamReader(@"content/save.dat");
                                     string line = "";
                                     line = reader.ReadLine();
                                     this.loadlevel(line);
@@ -683,7 +683,7 @@ namespace Prova
                                     this.mp3fade(0x26ac);
                                     this.mainmenu = false;
                                     this.rotation = -90f;
-                                    this.loadlevel(@"content\levels\credits.txt");
+                                    this.loadlevel(@"content/levels/credits.txt");
                                     this.editor = false;
                                     break;
 
@@ -695,7 +695,7 @@ namespace Prova
                                     this.canedit = true;
                                     this.canmp3fade = true;
                                     this.fadevalue = 0x7d;
-                                    this.loadlevel(@"content\levels\null.txt");
+                                    this.loadlevel(@"content/levels/null.txt");
                                     this.editor = true;
                                     this.mainmenu = false;
                                     this.canombr = true;
@@ -1147,7 +1147,7 @@ namespace Prova
                                 this.selected = 3;
                                 this.tempanim = Texture2D.FromFile(base.GraphicsDevice, this.open.FileName);
                                 Directory.SetCurrentDirectory(Application.StartupPath);
-                                this.animname = this.open.FileName.Split(new char[] { '\\' });
+                                this.animname = this.open.FileName.Split(new char[] { '\\', '/' });
                                 if (File.Exists(this.open.FileName + ".dat"))
                                 {
                                     this.tempcacca = true;
@@ -1179,7 +1179,7 @@ namespace Prova
                             DialogResult result2 = MessageBox.Show("Would you save your level before reset?", "Alone", MessageBoxButtons.YesNo);
                             if (result2 == DialogResult.No)
                             {
-                                this.loadlevel(@"content\levels\null.txt");
+                                this.loadlevel(@"content/levels/null.txt");
                             }
                         }
                         if (keyboard.IsKeyDown(Keys.F11))
@@ -2519,16 +2519,16 @@ namespace Prova
                                             this.foundsecret = 0;
                                             if (!this.alonetactive && !this.canedit)
                                             {
-                                                StreamWriter writer = new StreamWriter(@"content\save.dat");
+                                                StreamWriter writer = new StreamWriter(@"content/save.dat");
                                                 writer.WriteLine(evt.text);
                                                 writer.WriteLine(this.totsecret);
                                                 writer.Close();
                                             }
-                                            if (evt.text == @"content\levels\credits.txt")
+                                            if (evt.text == @"content/levels/credits.txt")
                                             {
                                                 this.cancontrol = false;
-                                                StreamWriter writer = new StreamWriter(@"content\save.dat");
-                                                writer.WriteLine(@"content\levels\cutscene1.txt");
+                                                StreamWriter writer = new StreamWriter(@"content/save.dat");
+                                                writer.WriteLine(@"content/levels/cutscene1.txt");
                                                 writer.WriteLine(0);
                                                 writer.Close();
                                                 this.rotation = -90f;
@@ -2826,8 +2826,8 @@ namespace Prova
                                             evt.frameend = this.framestep + evt.duration;
                                             if (!this.alonetactive)
                                             {
-                                                StreamWriter writer = new StreamWriter(@"content\save.dat");
-                                                writer.WriteLine(@"content\levels\cutscene1");
+                                                StreamWriter writer = new StreamWriter(@"content/save.dat");
+                                                writer.WriteLine(@"content/levels/cutscene1.txt");
                                                 writer.WriteLine(0);
                                                 writer.Close();
                                             }

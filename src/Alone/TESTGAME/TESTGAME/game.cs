@@ -827,12 +827,12 @@ namespace Prova
 
                 System.IO.Directory.SetCurrentDirectory(Application.StartupPath);
 
-                loadlevel("content\\levels\\newtitle.txt");
+                loadlevel("content/levels/newtitle.txt");
                 
                toolbar = Texture2D.FromFile(GraphicsDevice, "content\\graphics\\toolbar.bmp");
                toolbar2 = Texture2D.FromFile(GraphicsDevice, "content\\graphics\\toolbar2.bmp");
 
-               FileStream soundfs = new FileStream("content\\sound\\Win\\Sounds.xgs",
+               FileStream soundfs = new FileStream("content/sound/Win/Sounds.xgs",
                     FileMode.Open, FileAccess.Read);
 
 
