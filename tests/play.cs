@@ -42,6 +42,7 @@ class play
     // Leaves the menu as a person would: move the '>' to the entry, then Space.
     public void Choose(int entry)
     {
+        for (int i = 0; i < 1000 && Get<int>("gametype") != 0; i++) Frames(1);
         Frames(20);
         while (Get<int>("menuselect") != entry) Frames(16, Keys.Right);
         Frames(1, Keys.Space);
