@@ -63,13 +63,16 @@ class play
     public static List<string> Dialogs(Action during, Action<Form> answer)
     {
         List<string> shown = new List<string>();
-        Form last = null;
+        List<Form> answered = new List<Form>();
+        EventHandler closed = delegate(object form, EventArgs e) { if (!((Form)form).Visible) answered.Remove((Form)form); };
         EventHandler idle = delegate
         {
             foreach (Form form in Application.OpenForms)
             {
-                if (!form.Modal || !form.Visible || form == last) continue;
-                last = form;
+                if (!form.Modal || !form.Visible || answered.Contains(form)) continue;
+                answered.Add(form);
+                form.VisibleChanged -= closed;
+                form.VisibleChanged += closed;
                 FieldInfo text = form.GetType().GetField("msgbox_text", all);
                 if (text != null)
                 {
@@ -84,6 +87,11 @@ class play
         try { during(); }
         finally { Application.Idle -= idle; }
         return shown;
+    }
+
+    public static void Click(Form form, string button)
+    {
+        ((Button)form.GetType().GetField(button, all).GetValue(form)).PerformClick();
     }
 
     public string Saved()
