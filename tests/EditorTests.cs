@@ -17,7 +17,7 @@ public class EditorTests
     }
 
     // Puts the cross at (x, y), waits as a person would between presses, then presses the keys for a frame.
-    static void At(play p, float x, float y, params Keys[] keys)
+    internal static void At(play p, float x, float y, params Keys[] keys)
     {
         p.Set("pgposition", new Vector2(x, y));
         p.Frames(62);
