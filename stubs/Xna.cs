@@ -76,7 +76,7 @@ namespace Microsoft.Xna.Framework
         Timer pump;
         Stopwatch clock = new Stopwatch();
         long updates;
-        bool exiting;
+        bool exiting, ticking;
 
         public Game() { Content = new ContentManager(); }
         public ContentManager Content { get; private set; }
@@ -106,7 +106,17 @@ namespace Microsoft.Xna.Framework
             UnloadContent();
         }
 
+        // A Tick inside another runs in a modal dialog that the game opened: the dialog has the keyboard now.
         void Tick(object sender, EventArgs e)
+        {
+            if (ticking) Keyboard.Clear();
+            bool outer = !ticking;
+            ticking = true;
+            try { Step(); }
+            finally { if (outer) ticking = false; }
+        }
+
+        void Step()
         {
             long due = clock.ElapsedMilliseconds * 60 / 1000;
             if (due > updates + 10) updates = due - 10;
