@@ -42,7 +42,6 @@ namespace Microsoft.Xna.Framework
 
     public struct Vector4
     {
-        public float X, Y, Z, W;
     }
 
     public struct Rectangle
@@ -258,14 +257,13 @@ namespace Microsoft.Xna.Framework.Graphics
 
     public class ResolveTexture2D : Texture2D
     {
-        public ResolveTexture2D(GraphicsDevice device, int width, int height, int levels, SurfaceFormat format) { Width = width; Height = height; }
+        public ResolveTexture2D(GraphicsDevice device, int width, int height, int levels, SurfaceFormat format) { }
     }
 
     public class RenderTarget2D
     {
-        Texture2D texture = new Texture2D();
-        public RenderTarget2D(GraphicsDevice device, int width, int height, int levels, SurfaceFormat format) { texture.Width = width; texture.Height = height; }
-        public Texture2D GetTexture() { return texture; }
+        public RenderTarget2D(GraphicsDevice device, int width, int height, int levels, SurfaceFormat format) { }
+        public Texture2D GetTexture() { return new Texture2D(); }
     }
 
     public class TextureCreationParameters
