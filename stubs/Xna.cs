@@ -93,7 +93,7 @@ namespace Microsoft.Xna.Framework
             window.Deactivate += delegate { Keyboard.Clear(); };
             graphicsManager.ApplyFullScreen();
             Initialize();
-            pump = new Timer();
+            pump = new Timer(); // its messages keep Application.Idle coming
             pump.Interval = 5;
             pump.Tick += delegate { };
             pump.Start();
