@@ -36,6 +36,20 @@ public class EditorTests
         });
     }
 
+    // A mini planet, a wind area (the first Space marks its corner), an obstacle and a secret.
+    static void Tools(play p)
+    {
+        p.Frames(1, Keys.F2);
+        At(p, 300, 300, Keys.Space);
+        p.Frames(1, Keys.F3);
+        At(p, 400, 400, Keys.Space);
+        At(p, 600, 500, Keys.Space);
+        p.Frames(1, Keys.F5);
+        At(p, 800, 100, Keys.Space);
+        p.Frames(1, Keys.C);
+        At(p, 900, 100, Keys.Space);
+    }
+
     [Fact]
     public void Every_tool_places_its_object_and_F12_F10_F11_give_back_the_same_level()
     {
@@ -49,17 +63,9 @@ public class EditorTests
         play.Dialogs(() => At(p, 1100, 100, Keys.O), form => { });
         p.Frames(40, Keys.P);
         At(p, 1600, 600, Keys.Space);
-        p.Frames(1, Keys.F2);
-        At(p, 300, 300, Keys.Space);
-        p.Frames(1, Keys.F3);
-        At(p, 400, 400, Keys.Space);
-        At(p, 600, 500, Keys.Space);
+        Tools(p);
         Pick(p, Keys.F4, "open", Path.GetFullPath("content/graphics/anim/anim.png"));
         At(p, 700, 100, Keys.Space);
-        p.Frames(1, Keys.F5);
-        At(p, 800, 100, Keys.Space);
-        p.Frames(1, Keys.C);
-        At(p, 900, 100, Keys.Space);
         p.Frames(1, Keys.V);
         At(p, 950, 100, Keys.Space);
         p.Frames(1, Keys.F8);
@@ -99,15 +105,7 @@ public class EditorTests
         play p = Editor();
         p.Frames(1, Keys.F1);
         At(p, 1000, 0, Keys.Space);
-        p.Frames(1, Keys.F2);
-        At(p, 300, 300, Keys.Space);
-        p.Frames(1, Keys.F3);
-        At(p, 400, 400, Keys.Space);
-        At(p, 600, 500, Keys.Space);
-        p.Frames(1, Keys.F5);
-        At(p, 800, 100, Keys.Space);
-        p.Frames(1, Keys.C);
-        At(p, 900, 100, Keys.Space);
+        Tools(p);
         p.Frames(1, Keys.F6);
         float[][] under = { new float[] { 1010, 10 }, new float[] { 305, 305 }, new float[] { 450, 450 }, null, new float[] { 805, 105 }, new float[] { 905, 105 } };
         foreach (float[] cross in under)
