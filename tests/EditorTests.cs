@@ -29,6 +29,7 @@ public class EditorTests
     {
         FileDialog chooser = p.Get<FileDialog>(dialog);
         BindingFlags mine = BindingFlags.NonPublic | BindingFlags.Instance;
+        chooser.InitialDirectory = Path.GetDirectoryName(file);
         play.Dialogs(() => p.Frames(1, key), form =>
         {
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", mine).GetValue(chooser)).Text = file;
