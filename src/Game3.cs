@@ -243,7 +243,7 @@ namespace Prova
                 #endregion
 
                 lineerror = 0;
-                evn[0] = 1;
+                if (eventcount > 0) evn[0] = 1;
                 while (conf != null)
                 {
                     switch (conf)
@@ -597,7 +597,7 @@ namespace Prova
                 if (!editor)
                 {
                     grassplanet = 0;
-                    grasso = new grassobj[grassperplanet * planets.Length - 1];
+                    grasso = new grassobj[grassperplanet * planets.Length];
                     for (int i = 0; i < grasso.Length; i++)
                     {
                         if (i % grassperplanet == 0 && grassplanet != planets.Length)
@@ -661,6 +661,7 @@ namespace Prova
             }
             catch
             {
+                leggi.Close();
                 loadlevel("content/levels/null.txt");
                 MessageBox.Show("Format level not supported\nLine error: " + Convert.ToString(lineerror) + "\nError text: " + conf, "Alone", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }

@@ -9,5 +9,7 @@ namespace Microsoft.DirectX.AudioVideoPlayback
         public int Volume { get; set; }
         public void Play() { Playing = true; }
         public void Pause() { Playing = false; }
+        public void Stop() { Playing = false; }
+        public void Dispose() { }
     }
 }

@@ -56,6 +56,7 @@ public class EditorTests
     {
         play p = Editor();
         p.Frames(1, Keys.F1);
+        p.Frames(5, Keys.S);
         At(p, 1000, 0, Keys.Space);
         At(p, 2000, 0, Keys.Space);
         p.Frames(31);
@@ -79,7 +80,7 @@ public class EditorTests
         File.Delete(file);
         Pick(p, Keys.F12, "save", file);
         string level = File.ReadAllText(file);
-        Assert.Contains("[planet]\n1000/0\ntrue\n256\n-1/0.5/0/0/1\n1000/0\n", level);
+        Assert.Contains("[planet]\n1000/0\ntrue\n256\n-1/1.5/0/0/1\n1000/0\n", level);
         Assert.Contains("[planet]\n1600/600\ntrue\n256\n1/1/7/10/-1\n1600/600\n", level);
         Assert.Contains("[mini]\n300/300\n", level);
         Assert.Contains("[wind]\n1\n400/400\n200/100\n", level);
@@ -117,8 +118,7 @@ public class EditorTests
         }
         Assert.Single(p.Get<Prova.planetsobj[]>("planets"));
         Assert.Empty(p.Get<Prova.pianetini[]>("stars"));
-        Assert.Equal(0, p.Get<Prova.windobj[]>("wind")[0].size.X);
-        Assert.Single(p.Get<Prova.windobj[]>("wind"));
+        Assert.Empty(p.Get<Prova.windobj[]>("wind"));
         Assert.Single(p.Get<Prova.obstacle[]>("obstacles"));
         Assert.Empty(p.Get<Prova.secret[]>("segreti"));
     }
@@ -135,6 +135,28 @@ public class EditorTests
         File.WriteAllText(file, level);
         p.Call("loadlevel", file);
         Assert.Equal(level, p.Saved());
+    }
+
+    [Fact]
+    public void A_level_without_events_loads_as_it_is()
+    {
+        play p = Editor();
+        string file = Path.GetFullPath("noevents.txt");
+        string level = File.ReadAllText("content/levels/null.txt");
+        File.WriteAllText(file, level.Substring(0, level.IndexOf("[event]")).Replace("[planet]\n0/0", "[planet]\n500/0"));
+        Assert.Empty(play.Dialogs(() => p.Call("loadlevel", file), form => { }));
+        Assert.Equal(new Vector2(500, 0), p.Get<Prova.planetsobj[]>("planets")[0].position);
+    }
+
+    [Fact]
+    public void An_animation_picked_outside_the_anim_folder_is_placed()
+    {
+        play p = Editor();
+        Directory.CreateDirectory("outside");
+        File.Copy("content/graphics/anim/anim.png", "outside/walker.png", true);
+        Pick(p, Keys.F4, "open", Path.GetFullPath("outside/walker.png"));
+        At(p, 700, 100, Keys.Space);
+        Assert.Single(p.Get<Prova.animobj[]>("anim"));
     }
 
     [Fact]

@@ -182,6 +182,7 @@ namespace Prova
         {
             Cue c = soundBank.GetCue(Name);
             c.Play();
+            cues[Name] = c;
             return c;
         }
 
@@ -191,7 +192,7 @@ namespace Prova
         }
         public Cue stop1(string Name)
         {
-            Cue cue = soundBank.GetCue(Name);
+            Cue cue = cues.ContainsKey(Name) ? cues[Name] : soundBank.GetCue(Name);
             cue.Stop(AudioStopOptions.Immediate);
             return cue;
         }
@@ -341,6 +342,8 @@ namespace Prova
                     else
                     {
                         canmp3fade = false;
+                        audior.Stop();
+                        audior.Dispose();
                         audior = null;
 
                     }
@@ -371,6 +374,11 @@ namespace Prova
         public void mp3play(string name)
         {
             canmp3fade = false;
+            if (audior != null)
+            {
+                audior.Stop();
+                audior.Dispose();
+            }
             audior = new Microsoft.DirectX.AudioVideoPlayback.Audio("content\\sound\\"+name, true);
         }
         public void resetevent()
@@ -383,7 +391,7 @@ namespace Prova
                 ev.active = ev.originalactive;
             }
         }
-        public void fshader(byte limit, byte value, int type)
+        public void fshader(byte limit, ref byte value, int type)
         {
             if (type > 0)
             {

@@ -925,6 +925,7 @@ namespace Prova
                                                     {
                                                         this.segreti[shiftIdx] = this.tempsecret[shiftIdx + 1];
                                                     }
+                                                    this.countsecret--;
                                                 }
                                             }
                                         }
@@ -1177,10 +1178,12 @@ namespace Prova
                         if (keyboard.IsKeyDown(Keys.F10))
                         {
                             DialogResult result2 = MessageBox.Show("Would you save your level before reset?", "Alone", MessageBoxButtons.YesNo);
-                            if (result2 == DialogResult.No)
+                            if (result2 == DialogResult.Yes && this.save.ShowDialog() != DialogResult.Cancel)
                             {
-                                this.loadlevel(@"content/levels/null.txt");
+                                this.savelevel(this.save.FileName);
+                                Directory.SetCurrentDirectory(Application.StartupPath);
                             }
+                            this.loadlevel(@"content/levels/null.txt");
                         }
                         if (keyboard.IsKeyDown(Keys.F11))
                         {
@@ -1302,7 +1305,7 @@ namespace Prova
                         }
                         if (keyboard.IsKeyDown(Keys.S))
                         {
-                            this.tempplanetvel -= 0.1f;
+                            this.tempplanetvel += 0.1f;
                         }
                         if (this.tempplanetvel < 0.1f)
                         {
@@ -1372,6 +1375,8 @@ namespace Prova
                                                 this.planets[idx].rotindex = this.tempplanets[idx].rotindex;
                                                 this.planets[idx].dir = this.tempplanets[idx].dir;
                                                 this.planets[idx].rotation = this.tempplanets[idx].rotation;
+                                                this.planets[idx].vel = this.tempplanets[idx].vel;
+                                                this.planets[idx].num = this.tempplanets[idx].num;
                                             }
                                             this.planets[this.planets.Length - 1] = new planetsobj();
                                             this.planets[this.planets.Length - 1].position = this.pgposition;
@@ -1426,8 +1431,9 @@ namespace Prova
                                                 this.windmode = true;
                                                 this.canwind = 0;
                                             }
-                                            if (this.windmode)
+                                            else
                                             {
+                                                this.windmode = false;
                                                 this.canwind = 0;
                                                 this.windtemp = this.wind;
                                                 this.wind = new windobj[this.wind.Length + 1];
@@ -1493,7 +1499,7 @@ namespace Prova
                                         this.anim[this.anim.Length - 1].animate = true;
                                         this.anim[this.anim.Length - 1].active = true;
                                         this.anim[this.anim.Length - 1].animation = Vector3.Zero;
-                                        this.anim[this.anim.Length - 1].sprite = Texture2D.FromFile(base.GraphicsDevice, @"content\graphics\anim\" + this.animname[this.animname.Length - 1]);
+                                        this.anim[this.anim.Length - 1].sprite = this.tempanim;
                                         this.anim[this.anim.Length - 1].path = @"content\graphics\anim\" + this.animname[this.animname.Length - 1];
                                         this.anim[this.anim.Length - 1].cacca = this.tempcacca;
                                         break;
@@ -2658,6 +2664,8 @@ namespace Prova
                                                     this.planets[oldIdx].rotindex = this.tempplanets[oldIdx].rotindex;
                                                     this.planets[oldIdx].dir = this.tempplanets[oldIdx].dir;
                                                     this.planets[oldIdx].rotation = this.tempplanets[oldIdx].rotation;
+                                                    this.planets[oldIdx].vel = this.tempplanets[oldIdx].vel;
+                                                    this.planets[oldIdx].num = this.tempplanets[oldIdx].num;
                                                 }
                                                 this.planets[this.planets.Length - 1] = new planetsobj();
                                                 this.planets[this.planets.Length - 1].position.X = Convert.ToInt32(this.tempstring1[0]);
@@ -2674,7 +2682,7 @@ namespace Prova
                                                 this.planets[this.planets.Length - 1].rotation = this.prevrottemp;
                                                 this.planets[this.planets.Length - 1].vel = this.tempplanetvel;
                                                 this.temprotpoint = Vector2.Zero;
-                                                this.grasso = new grassobj[(this.grassperplanet * this.planets.Length) - 1];
+                                                this.grasso = new grassobj[this.grassperplanet * this.planets.Length];
                                                 this.grassplanet = 0;
                                                 for (int grassIdx = 0; grassIdx < this.grasso.Length; grassIdx++)
                                                 {

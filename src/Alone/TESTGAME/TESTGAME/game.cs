@@ -147,6 +147,7 @@ namespace Prova
         AudioEngine audioEngine;
                 WaveBank waveBank;
                 SoundBank soundBank;
+        System.Collections.Generic.Dictionary<string, Cue> cues = new System.Collections.Generic.Dictionary<string, Cue>(); //Cue in riproduzione per nome
 
         string[] filenames;
         int intfile;
