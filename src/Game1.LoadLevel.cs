@@ -605,7 +605,7 @@ namespace Prova
                             grassplanet++;
                         }
 
-                        gtemp = (float)rnd.Next(360);
+                        gtemp = rnd.Next(360);
                         grasso[i] = new grassobj();
                         grasso[i].position.X = (float)(128 + (Math.Cos(MathHelper.ToRadians(i + gtemp)) * 127));
                         grasso[i].position.Y = (float)(128 + (Math.Sin(MathHelper.ToRadians(i + gtemp)) * 127));

@@ -205,7 +205,7 @@ namespace Prova
             {
                 gametype = 0;
             }
-            spriteBatch.Draw(logo, new Rectangle(0, 0, larg, alt), new Color((byte)255, (byte)255, (byte)255, alphaw));
+            spriteBatch.Draw(logo, new Rectangle(0, 0, larg, alt), new Color(255, 255, 255, alphaw));
             spriteBatch.End();
         }
 
