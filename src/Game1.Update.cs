@@ -52,7 +52,7 @@ namespace Prova
                     this.loadlevel(Application.StartupPath + @"/content/levels/alonet/" + Convert.ToString(this.rnd.Next(this.alonetlevels)) + ".txt");
                 }
             }
-            foreach (Prova.tempo drop in this.meteo)
+            foreach (tempo drop in this.meteo)
             {
                 if (drop.type == 0)
                 {
@@ -66,13 +66,13 @@ namespace Prova
                 {
                     if (drop.mod == 1)
                     {
-                        drop.position.X += (float) this.rnd.Next(1, 2);
+                        drop.position.X += this.rnd.Next(1, 2);
                     }
                     if (drop.mod == 0)
                     {
-                        drop.position.X -= (float) this.rnd.Next(1, 2);
+                        drop.position.X -= this.rnd.Next(1, 2);
                     }
-                    drop.position.Y += (float) this.rnd.Next(1, 4);
+                    drop.position.Y += this.rnd.Next(1, 4);
                     if ((this.framestep % this.rnd.Next(1, 30)) == 0)
                     {
                         if (this.rnd.Next(10) < 5)
@@ -114,7 +114,7 @@ namespace Prova
                     {
                         this.pgposition = this.positioncheck;
                         this.gplanet = this.positioncheck;
-                        this.deadalpha = 0xff;
+                        this.deadalpha = 255;
                         this.dead = true;
                         this.cancontrol = false;
                         this.animation.X = 0f;
@@ -125,8 +125,8 @@ namespace Prova
                         for (int idx = 0; idx < this.px.Length; idx++)
                         {
                             this.px[idx] = new parallax();
-                            this.px[idx].position.X = (float) this.rnd.Next(this.larg);
-                            this.px[idx].position.Y = (float) this.rnd.Next(this.alt);
+                            this.px[idx].position.X = this.rnd.Next(this.larg);
+                            this.px[idx].position.Y = this.rnd.Next(this.alt);
                             if ((idx % 2) == 0)
                             {
                                 this.px[idx].mult = 0.2f;
@@ -147,7 +147,7 @@ namespace Prova
                     {
                         this.pgposition = this.startposition;
                         this.gplanet = this.startposition;
-                        this.deadalpha = 0xff;
+                        this.deadalpha = 255;
                         this.dead = true;
                         this.cancontrol = false;
                         this.animation.X = 0f;
@@ -158,8 +158,8 @@ namespace Prova
                         for (int idx = 0; idx < this.px.Length; idx++)
                         {
                             this.px[idx] = new parallax();
-                            this.px[idx].position.X = (float) this.rnd.Next(this.larg);
-                            this.px[idx].position.Y = (float) this.rnd.Next(this.alt);
+                            this.px[idx].position.X = this.rnd.Next(this.larg);
+                            this.px[idx].position.Y = this.rnd.Next(this.alt);
                             if ((idx % 2) == 0)
                             {
                                 this.px[idx].mult = 0.2f;
@@ -197,11 +197,11 @@ namespace Prova
                         this.fadeout = false;
                     }
                 }
-                if (this.fadeout && (this.fadeoutv < 0xfd))
+                if (this.fadeout && (this.fadeoutv < 253))
                 {
                     this.fadeoutv += 2;
                 }
-                foreach (Prova.parallax layer in this.px)
+                foreach (parallax layer in this.px)
                 {
                     layer.position.X -= (((this.pgposition.X - this.diffx) * layer.mult) * this.zoom);
                     layer.position.Y -= (((this.pgposition.Y - this.diffy) * layer.mult) * this.zoom);
@@ -222,7 +222,7 @@ namespace Prova
                         layer.position.Y = this.alt;
                     }
                 }
-                foreach (Prova.parallax layer in this.planetx)
+                foreach (parallax layer in this.planetx)
                 {
                     layer.position.X -= (((this.pgposition.X - this.diffx) * layer.mult) * this.zoom);
                     layer.position.Y -= (((this.pgposition.Y - this.diffy) * layer.mult) * this.zoom);
@@ -254,7 +254,7 @@ namespace Prova
                         this.cancontrol = true;
                     }
                 }
-                foreach (Prova.planetsobj planet in this.planets)
+                foreach (planetsobj planet in this.planets)
                 {
                     if (Vector2.Distance(this.specularposition, new Vector2(this.camera2d.getRenderPos(planet.position, this.zoom).X + 128f, this.camera2d.getRenderPos(planet.position, this.zoom).Y + 128f)) < (129f * this.zoom))
                     {
@@ -277,13 +277,13 @@ namespace Prova
                 }
                 else
                 {
-                    if (this.alight < 0xff)
+                    if (this.alight < 255)
                     {
                         this.alight += 5;
                     }
-                    if (this.alight > 0xff)
+                    if (this.alight > 255)
                     {
-                        this.alight = 0xff;
+                        this.alight = 255;
                     }
                 }
                 if (this.misce.Visible)
@@ -298,7 +298,7 @@ namespace Prova
                     this.pr = (byte) this.misce.PR.Value;
                     this.pgg = (byte) this.misce.PG.Value;
                     this.pb = (byte) this.misce.PB.Value;
-                    this.speculardirection = (float) ((float) this.misce.direction.Value);
+                    this.speculardirection = (float) this.misce.direction.Value;
                     this.grassvisible = this.misce.GrassOpt.Checked;
                 }
                 this.lollo += 0.1f;
@@ -329,7 +329,7 @@ namespace Prova
                 }
                 if (this.grasso.Length != 0)
                 {
-                    foreach (Prova.grassobj blade in this.grasso)
+                    foreach (grassobj blade in this.grasso)
                     {
                         if (this.planetcount > 0)
                         {
@@ -353,16 +353,16 @@ namespace Prova
                                 }
                                 if (this.meteo[1].type == 0)
                                 {
-                                    blade.angle += (float) this.rnd.Next(-10, 10);
+                                    blade.angle += this.rnd.Next(-10, 10);
                                 }
                             }
                             else
                             {
-                                if (MathHelper.ToRadians(blade.originalangle) > MathHelper.ToRadians((float) this.rotation))
+                                if (MathHelper.ToRadians(blade.originalangle) > MathHelper.ToRadians(this.rotation))
                                 {
                                     blade.mode = 0;
                                 }
-                                if (MathHelper.ToRadians(blade.originalangle) < MathHelper.ToRadians((float) this.rotation))
+                                if (MathHelper.ToRadians(blade.originalangle) < MathHelper.ToRadians(this.rotation))
                                 {
                                     blade.mode = 1;
                                 }
@@ -470,7 +470,7 @@ namespace Prova
                 }
                 if (keyboard.IsKeyDown(Keys.N) && !this.eview.Visible)
                 {
-                    foreach (Prova.Events ev in this.eventi)
+                    foreach (Events ev in this.eventi)
                     {
                         switch (ev.type)
                         {
@@ -562,12 +562,12 @@ namespace Prova
                                     this.form.distance = Convert.ToInt32(this.eventi[idx].distance);
                                     this.form.text = this.eventi[idx].text;
                                     this.form.activatenumber = this.eventi[idx].whenevnumb;
-                                    this.form.numericUpDown1.Value = (decimal) this.form.eventtype;
+                                    this.form.numericUpDown1.Value = this.form.eventtype;
                                     this.form.textBox2.Text = this.form.text;
-                                    this.form.numericUpDown2.Value = (decimal) this.form.distance;
+                                    this.form.numericUpDown2.Value = this.form.distance;
                                     this.form.checkBox1.Checked = this.form.active;
-                                    this.form.numericUpDown3.Value = (decimal) this.form.duration;
-                                    this.form.numericUpDown4.Value = (decimal) this.form.activatenumber;
+                                    this.form.numericUpDown3.Value = this.form.duration;
+                                    this.form.numericUpDown4.Value = this.form.activatenumber;
                                     this.form.checkBox2.Checked = this.form.activate;
                                     this.form.ShowDialog();
                                 }
@@ -591,10 +591,10 @@ namespace Prova
                     this.cancontrol = true;
                     this.editor = true;
                     this.form.textBox2.Text = "";
-                    this.form.numericUpDown1.Value = new decimal(0);
-                    this.form.numericUpDown2.Value = new decimal(120);
-                    this.form.numericUpDown3.Value = new decimal(0x100);
-                    this.form.numericUpDown4.Value = new decimal(0);
+                    this.form.numericUpDown1.Value = 0;
+                    this.form.numericUpDown2.Value = 120;
+                    this.form.numericUpDown3.Value = 256;
+                    this.form.numericUpDown4.Value = 0;
                     this.form.checkBox1.Checked = false;
                     this.form.checkBox2.Checked = false;
                     this.caneditevent = true;
@@ -622,16 +622,16 @@ namespace Prova
                     this.form.okselect = 0;
                     this.form.text = "";
                     this.form.eventtype = 0;
-                    this.form.duration = 0x100;
+                    this.form.duration = 256;
                     this.form.distance = 120;
                     this.form.activate = false;
                     this.form.active = false;
                     this.form.activatenumber = 0;
                     this.form.textBox2.Text = "";
-                    this.form.numericUpDown1.Value = new decimal(0);
-                    this.form.numericUpDown2.Value = new decimal(120);
-                    this.form.numericUpDown3.Value = new decimal(0x100);
-                    this.form.numericUpDown4.Value = new decimal(0);
+                    this.form.numericUpDown1.Value = 0;
+                    this.form.numericUpDown2.Value = 120;
+                    this.form.numericUpDown3.Value = 256;
+                    this.form.numericUpDown4.Value = 0;
                     this.form.checkBox1.Checked = false;
                     this.form.checkBox2.Checked = false;
                     this.cancontrol = true;
@@ -665,7 +665,7 @@ namespace Prova
                             switch (this.menuselect)
                             {
                                 case 0:
-                                    this.mp3fade(0x26ac);
+                                    this.mp3fade(9900);
                                     this.canedit = false;
                                     this.timeidle = 0;
                                     StreamReader reader = new StreamReader(@"content/save.dat");
@@ -680,7 +680,7 @@ namespace Prova
                                     break;
 
                                 case 1:
-                                    this.mp3fade(0x26ac);
+                                    this.mp3fade(9900);
                                     this.mainmenu = false;
                                     this.rotation = -90f;
                                     this.loadlevel(@"content/levels/credits.txt");
@@ -694,7 +694,7 @@ namespace Prova
                                     }
                                     this.canedit = true;
                                     this.canmp3fade = true;
-                                    this.fadevalue = 0x7d;
+                                    this.fadevalue = 125;
                                     this.loadlevel(@"content/levels/null.txt");
                                     this.editor = true;
                                     this.mainmenu = false;
@@ -703,7 +703,7 @@ namespace Prova
                                     break;
 
                                 case 3:
-                                    this.mp3fade(0x26ac);
+                                    this.mp3fade(9900);
                                     this.alonetactive = true;
                                     this.alonet();
                                     this.editor = false;
@@ -770,8 +770,8 @@ namespace Prova
                         for (int idx = 0; idx < this.px.Length; idx++)
                         {
                             this.px[idx] = new parallax();
-                            this.px[idx].position.X = (float) this.rnd.Next(this.larg);
-                            this.px[idx].position.Y = (float) this.rnd.Next(this.alt);
+                            this.px[idx].position.X = this.rnd.Next(this.larg);
+                            this.px[idx].position.Y = this.rnd.Next(this.alt);
                             if ((idx % 2) == 0)
                             {
                                 this.px[idx].mult = 0.2f;
@@ -826,18 +826,18 @@ namespace Prova
                             if (this.editi > 30)
                             {
                                 this.selected = 9;
-                                this.riqposition = new Vector2(57f, (float) (this.alt - 30));
+                                this.riqposition = new Vector2(57f, this.alt - 30);
                             }
                         }
                         if (keyboard.IsKeyDown(Keys.C) && !this.form.Visible)
                         {
                             this.selected = 10;
-                            this.riqposition = new Vector2(111f, (float) (this.alt - 30));
+                            this.riqposition = new Vector2(111f, this.alt - 30);
                         }
                         if (keyboard.IsKeyDown(Keys.V) && !this.form.Visible)
                         {
                             this.selected = 11;
-                            this.riqposition = new Vector2(162f, (float) (this.alt - 30));
+                            this.riqposition = new Vector2(162f, this.alt - 30);
                         }
                         this.canci++;
                         if ((this.selected == 7) || ((this.selected == 8) || (this.selected == 9)))
@@ -905,7 +905,7 @@ namespace Prova
                             {
                                 for (int idx = 0; idx < this.segreti.Length; idx++)
                                 {
-                                    if (gameLib.gmLib.reccoll((int) this.pgposition.X, (int) this.pgposition.Y, 0x20, 0x20, (int) this.segreti[idx].position.X, (int) this.segreti[idx].position.Y, 0x20, 0x20))
+                                    if (gameLib.gmLib.reccoll((int) this.pgposition.X, (int) this.pgposition.Y, 32, 32, (int) this.segreti[idx].position.X, (int) this.segreti[idx].position.Y, 32, 32))
                                     {
                                         if (keyboard.IsKeyDown(Keys.Space) && !this.form.Visible)
                                         {
@@ -959,7 +959,7 @@ namespace Prova
                                                         this.planets[copyIdx] = new planetsobj();
                                                         this.planets[copyIdx].position = this.tempplanets[copyIdx].position;
                                                         this.planets[copyIdx].visible = true;
-                                                        this.planets[copyIdx].radius = 0x80;
+                                                        this.planets[copyIdx].radius = 128;
                                                         this.planets[copyIdx].type = this.tempplanets[copyIdx].type;
                                                         this.planets[copyIdx].vel = this.tempplanets[copyIdx].vel;
                                                         this.planets[copyIdx].originalposition = this.tempplanets[copyIdx].originalposition;
@@ -973,7 +973,7 @@ namespace Prova
                                                         this.planetdependencies[shiftIdx] = this.tempplanetdependencies[shiftIdx + 1];
                                                         this.planets[shiftIdx].position = this.tempplanets[shiftIdx + 1].position;
                                                         this.planets[shiftIdx].visible = true;
-                                                        this.planets[shiftIdx].radius = 0x80;
+                                                        this.planets[shiftIdx].radius = 128;
                                                         this.planets[shiftIdx].type = this.tempplanets[shiftIdx + 1].type;
                                                         this.planets[shiftIdx].vel = this.tempplanets[shiftIdx + 1].vel;
                                                         this.planets[shiftIdx].originalposition = this.tempplanets[shiftIdx + 1].originalposition;
@@ -1344,7 +1344,7 @@ namespace Prova
                                 {
                                     case 0:
                                         this.nearplanet = 0;
-                                        foreach (Prova.planetsobj other in this.planets)
+                                        foreach (planetsobj other in this.planets)
                                         {
                                             if (Vector2.Distance(new Vector2(other.position.X + 128f, other.position.Y + 128f), new Vector2(this.pgposition.X + 128f, this.pgposition.Y + 128f)) < 300f)
                                             {
@@ -1381,9 +1381,9 @@ namespace Prova
                                             this.planets[this.planets.Length - 1] = new planetsobj();
                                             this.planets[this.planets.Length - 1].position = this.pgposition;
                                             this.planets[this.planets.Length - 1].visible = true;
-                                            this.planets[this.planets.Length - 1].radius = 0x80;
+                                            this.planets[this.planets.Length - 1].radius = 128;
                                             this.planets[this.planets.Length - 1].originalposition = this.planets[this.planets.Length - 1].position;
-                                            this.planets[this.planets.Length - 1].num = this.rnd.Next(1, 0x7d00);
+                                            this.planets[this.planets.Length - 1].num = this.rnd.Next(1, 32000);
                                             this.planets[this.planets.Length - 1].type = this.planettype;
                                             this.planets[this.planets.Length - 1].dist = this.tempdistpoint;
                                             this.planets[this.planets.Length - 1].rotindex = this.tempplanetindex;
@@ -1535,14 +1535,14 @@ namespace Prova
                                             this.segreti[idx] = new secret();
                                             this.segreti[idx].active = this.tempsecret[idx].active;
                                             this.segreti[idx].position = this.tempsecret[idx].position;
-                                            this.segreti[idx].alpha = 0xff;
-                                            this.segreti[idx].alpha2 = 0x80;
+                                            this.segreti[idx].alpha = 255;
+                                            this.segreti[idx].alpha2 = 128;
                                             this.segreti[idx].rotation = this.tempsecret[idx].rotation;
                                         }
                                         this.segreti[this.segreti.Length - 1] = new secret();
                                         this.segreti[this.segreti.Length - 1].position = this.pgposition;
-                                        this.segreti[this.segreti.Length - 1].alpha = 0xff;
-                                        this.segreti[this.segreti.Length - 1].alpha2 = 0x80;
+                                        this.segreti[this.segreti.Length - 1].alpha = 255;
+                                        this.segreti[this.segreti.Length - 1].alpha2 = 128;
                                         this.segreti[this.segreti.Length - 1].rotation = this.rnd.Next(360);
                                         this.segreti[this.segreti.Length - 1].active = true;
                                         this.countsecret++;
@@ -1605,12 +1605,12 @@ namespace Prova
                     {
                         base.Exit();
                     }
-                    Rectangle playerRect = new Rectangle((int) this.pgposition.X, (int) this.pgposition.Y, 0x20, 0x20);
+                    Rectangle playerRect = new Rectangle((int) this.pgposition.X, (int) this.pgposition.Y, 32, 32);
                     if (this.vel > 560f)
                     {
                         this.vel = 560f;
                     }
-                    foreach (Prova.secret sec in this.segreti)
+                    foreach (secret sec in this.segreti)
                     {
                         if (sec.active)
                         {
@@ -1687,14 +1687,14 @@ namespace Prova
                                     if (this.wind[idx].right == 0)
                                     {
                                         this.pgposition.X -= 5f;
-                                        this.ombrelloangle = -25 - this.rnd.Next(0x19);
+                                        this.ombrelloangle = -25 - this.rnd.Next(25);
                                         this.moveombr = false;
                                     }
                                     else
                                     {
                                         this.moveombr = false;
                                         this.pgposition.X += 5f;
-                                        this.ombrelloangle = 25 + this.rnd.Next(0x19);
+                                        this.ombrelloangle = 25 + this.rnd.Next(25);
                                     }
                                     break;
                                 }
@@ -1928,7 +1928,7 @@ namespace Prova
                             }
                             else
                             {
-                                this.pgposition = this.Lerp(this.pgposition, this.positiondot, ((float) this.movefloat) * 0.001f);
+                                this.pgposition = this.Lerp(this.pgposition, this.positiondot, this.movefloat * 0.001f);
                             }
                         }
                         if (!this.cantcollide && this.canplanet)
@@ -1936,9 +1936,9 @@ namespace Prova
                             this.calcoll();
                         }
                     }
-                    foreach (Prova.obstacle obs in this.obstacles)
+                    foreach (obstacle obs in this.obstacles)
                     {
-                        if (gameLib.gmLib.reccoll((int) this.pgposition.X, (int) this.pgposition.Y, 0x20, 0x20, (int) obs.position.X, (int) obs.position.Y, 0x20, 0x20))
+                        if (gameLib.gmLib.reccoll((int) this.pgposition.X, (int) this.pgposition.Y, 32, 32, (int) obs.position.X, (int) obs.position.Y, 32, 32))
                         {
                             if (!this.editor)
                             {
@@ -1946,7 +1946,7 @@ namespace Prova
                                 {
                                     this.pgposition = this.positioncheck;
                                     this.gplanet = this.positioncheck;
-                                    this.deadalpha = 0xff;
+                                    this.deadalpha = 255;
                                     this.dead = true;
                                     this.cancontrol = false;
                                     this.animation.X = 0f;
@@ -1957,8 +1957,8 @@ namespace Prova
                                     for (int idx = 0; idx < this.px.Length; idx++)
                                     {
                                         this.px[idx] = new parallax();
-                                        this.px[idx].position.X = (float) this.rnd.Next(this.larg);
-                                        this.px[idx].position.Y = (float) this.rnd.Next(this.alt);
+                                        this.px[idx].position.X = this.rnd.Next(this.larg);
+                                        this.px[idx].position.Y = this.rnd.Next(this.alt);
                                         if ((idx % 2) == 0)
                                         {
                                             this.px[idx].mult = 0.2f;
@@ -1979,7 +1979,7 @@ namespace Prova
                                 {
                                     this.pgposition = this.startposition;
                                     this.gplanet = this.startposition;
-                                    this.deadalpha = 0xff;
+                                    this.deadalpha = 255;
                                     this.dead = true;
                                     this.cancontrol = false;
                                     this.animation.X = 0f;
@@ -1990,8 +1990,8 @@ namespace Prova
                                     for (int idx = 0; idx < this.px.Length; idx++)
                                     {
                                         this.px[idx] = new parallax();
-                                        this.px[idx].position.X = (float) this.rnd.Next(this.larg);
-                                        this.px[idx].position.Y = (float) this.rnd.Next(this.alt);
+                                        this.px[idx].position.X = this.rnd.Next(this.larg);
+                                        this.px[idx].position.Y = this.rnd.Next(this.alt);
                                         if ((idx % 2) == 0)
                                         {
                                             this.px[idx].mult = 0.2f;
@@ -2016,9 +2016,9 @@ namespace Prova
                             }
                         }
                     }
-                    foreach (Prova.pianetini star in this.stars)
+                    foreach (pianetini star in this.stars)
                     {
-                        Rectangle rectangle = new Rectangle((int) star.position.X, (int) star.position.Y, 0x20, 0x20);
+                        Rectangle rectangle = new Rectangle((int) star.position.X, (int) star.position.Y, 32, 32);
                         if (star.visible && (star.active && playerRect.Intersects(rectangle)))
                         {
                             if (this.ombr)
@@ -2028,8 +2028,8 @@ namespace Prova
                             this.fly = true;
                             this.gravity = false;
                             this.jumpani = false;
-                            this.jumpy = (rectangle.Y - 0x4b) - 0x2d;
-                            this.jumpy -= 0x7d;
+                            this.jumpy = (rectangle.Y - 75) - 45;
+                            this.jumpy -= 125;
                             this.positiondot.Y = (this.pgposition.Y - 75f) - 45f;
                             this.positiondot.Y -= 125f;
                             this.positiondot.X = this.pgposition.X;
@@ -2039,17 +2039,17 @@ namespace Prova
                     }
                     if (!this.editor)
                     {
-                        foreach (Prova.planetsobj current in this.planets)
+                        foreach (planetsobj current in this.planets)
                         {
                             if ((current.position == this.gplanet) && this.rotplanet)
                             {
-                                this.pgposition.X = (float) ((current.position.X + current.radius) + (Math.Cos((double) MathHelper.ToRadians((float) this.rotation)) * current.radius));
-                                this.pgposition.Y = (float) ((current.position.Y + current.radius) + (Math.Sin((double) MathHelper.ToRadians((float) this.rotation)) * current.radius));
-                                this.positiondot.X = (float) ((current.position.X + current.radius) + (Math.Cos((double) MathHelper.ToRadians((float) this.rotation)) * (current.radius + this.vel)));
-                                this.positiondot.Y = (float) ((current.position.Y + current.radius) + (Math.Sin((double) MathHelper.ToRadians((float) this.rotation)) * (current.radius + this.vel)));
+                                this.pgposition.X = (float) ((current.position.X + current.radius) + (Math.Cos(MathHelper.ToRadians(this.rotation)) * current.radius));
+                                this.pgposition.Y = (float) ((current.position.Y + current.radius) + (Math.Sin(MathHelper.ToRadians(this.rotation)) * current.radius));
+                                this.positiondot.X = (float) ((current.position.X + current.radius) + (Math.Cos(MathHelper.ToRadians(this.rotation)) * (current.radius + this.vel)));
+                                this.positiondot.Y = (float) ((current.position.Y + current.radius) + (Math.Sin(MathHelper.ToRadians(this.rotation)) * (current.radius + this.vel)));
                                 this.temp.X = this.tempcamera.X;
                                 this.temp.Y = this.tempcamera.Y;
-                                this.tempcamera = this.Lerp(this.tempcamera, new Vector2((float) (((double) current.position.X) - (400 - current.radius)), (float) (((double) current.position.Y) - (300 - current.radius))), 0.03f);
+                                this.tempcamera = this.Lerp(this.tempcamera, new Vector2(current.position.X - (400 - current.radius), current.position.Y - (300 - current.radius)), 0.03f);
                                 if (current.touched == 0)
                                 {
                                     current.touched = 1;
@@ -2130,7 +2130,7 @@ namespace Prova
                     }
                     if (this.zoomt)
                     {
-                        if (this.alphaw < 0xfe)
+                        if (this.alphaw < 254)
                         {
                             this.alphaw += 2;
                         }
@@ -2146,14 +2146,14 @@ namespace Prova
                     if (this.framestep > this.evend)
                     {
                         this.canevent = true;
-                        if (this.toactive != 0x7f10)
+                        if (this.toactive != 32528)
                         {
                             this.eventi[this.toactive].active = true;
                         }
                     }
                     if (this.canevent && !this.editor)
                     {
-                        foreach (Prova.Events evt in this.eventi)
+                        foreach (Events evt in this.eventi)
                         {
                             if (evt.active && (Vector2.Distance(this.pgposition, evt.position) < evt.distance))
                             {
@@ -2177,7 +2177,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2196,7 +2196,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2215,7 +2215,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2234,7 +2234,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2255,7 +2255,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2276,7 +2276,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2295,7 +2295,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2317,7 +2317,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2342,7 +2342,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2369,7 +2369,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2388,7 +2388,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2407,7 +2407,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2426,7 +2426,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2458,7 +2458,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2479,7 +2479,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2507,12 +2507,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x10:
+                                        case 16:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2546,12 +2546,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x11:
+                                        case 17:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2566,12 +2566,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x12:
+                                        case 18:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2585,12 +2585,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x13:
+                                        case 19:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2605,7 +2605,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2625,12 +2625,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x15:
+                                        case 21:
                                             this.cangrasso = false;
                                             this.canevent = false;
                                             this.evstart = this.framestep;
@@ -2671,9 +2671,9 @@ namespace Prova
                                                 this.planets[this.planets.Length - 1].position.X = Convert.ToInt32(this.tempstring1[0]);
                                                 this.planets[this.planets.Length - 1].position.Y = Convert.ToInt32(this.tempstring1[1]);
                                                 this.planets[this.planets.Length - 1].visible = true;
-                                                this.planets[this.planets.Length - 1].radius = 0x80;
+                                                this.planets[this.planets.Length - 1].radius = 128;
                                                 this.planets[this.planets.Length - 1].originalposition = this.planets[this.planets.Length - 1].position;
-                                                this.planets[this.planets.Length - 1].num = this.rnd.Next(1, 0x7d00);
+                                                this.planets[this.planets.Length - 1].num = this.rnd.Next(1, 32000);
                                                 this.planets[this.planets.Length - 1].type = Convert.ToInt32(this.tempstring1[2]);
                                                 this.planets[this.planets.Length - 1].dist = this.tempdistpoint;
                                                 this.planets[this.planets.Length - 1].rotindex = this.tempplanetindex;
@@ -2692,11 +2692,11 @@ namespace Prova
                                                     }
                                                     this.gtemp = this.rnd.Next(360);
                                                     this.grasso[grassIdx] = new grassobj();
-                                                    this.grasso[grassIdx].position.X = (float) (128.0 + (Math.Cos((double) MathHelper.ToRadians((float) (grassIdx + this.gtemp))) * 127.0));
-                                                    this.grasso[grassIdx].position.Y = (float) (128.0 + (Math.Sin((double) MathHelper.ToRadians((float) (grassIdx + this.gtemp))) * 127.0));
+                                                    this.grasso[grassIdx].position.X = (float) (128.0 + (Math.Cos(MathHelper.ToRadians(grassIdx + this.gtemp)) * 127.0));
+                                                    this.grasso[grassIdx].position.Y = (float) (128.0 + (Math.Sin(MathHelper.ToRadians(grassIdx + this.gtemp)) * 127.0));
                                                     this.grasso[grassIdx].angle = grassIdx + this.gtemp;
                                                     this.grasso[grassIdx].originalangle = grassIdx + this.gtemp;
-                                                    this.grasso[grassIdx].alpha = 0xff;
+                                                    this.grasso[grassIdx].alpha = 255;
                                                     this.grasso[grassIdx].mode = this.rnd.Next(10);
                                                     this.grasso[grassIdx].planetindex = this.grassplanet;
                                                     this.grasso[grassIdx].number = grassIdx;
@@ -2716,13 +2716,13 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             this.cangrasso = true;
                                             break;
 
-                                        case 0x16:
+                                        case 22:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2738,12 +2738,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x17:
+                                        case 23:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2758,12 +2758,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x18:
+                                        case 24:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2781,12 +2781,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x19:
+                                        case 25:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2801,12 +2801,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x1a:
+                                        case 26:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2820,12 +2820,12 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
 
-                                        case 0x63:
+                                        case 99:
                                             this.canevent = false;
                                             this.evstart = this.framestep;
                                             this.evend = this.framestep + evt.duration;
@@ -2846,7 +2846,7 @@ namespace Prova
                                             }
                                             else
                                             {
-                                                this.toactive = 0x7f10;
+                                                this.toactive = 32528;
                                             }
                                             evt.active = false;
                                             break;
@@ -2860,7 +2860,7 @@ namespace Prova
                                     }
                                     else
                                     {
-                                        this.toactive = 0x7f10;
+                                        this.toactive = 32528;
                                     }
                                     evt.active = false;
                                     MessageBox.Show("Unexpected error", "Alone editor", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -2868,7 +2868,7 @@ namespace Prova
                             }
                         }
                     }
-                    foreach (Prova.obstacle obs in this.obstacles)
+                    foreach (obstacle obs in this.obstacles)
                     {
                         switch (obs.type)
                         {
@@ -2876,8 +2876,8 @@ namespace Prova
                                 break;
 
                             case 1:
-                                obs.position.X = (float) (((this.obstacles[Convert.ToInt32(obs.temp[0])].position.X + (Convert.ToInt32(obs.temp[3]) / 2)) + (Math.Cos((double) MathHelper.ToRadians(obs.tempfloat[0])) * ((Convert.ToInt32(obs.temp[3]) / 2) + Convert.ToInt32(obs.temp[1])))) - (Convert.ToInt32(obs.temp[3]) / 2));
-                                obs.position.Y = (float) (((this.obstacles[Convert.ToInt32(obs.temp[0])].position.Y + (Convert.ToInt32(obs.temp[3]) / 2)) + (Math.Sin((double) MathHelper.ToRadians(obs.tempfloat[0])) * ((Convert.ToInt32(obs.temp[3]) / 2) + Convert.ToInt32(obs.temp[1])))) - (Convert.ToInt32(obs.temp[3]) / 2));
+                                obs.position.X = (float) (((this.obstacles[Convert.ToInt32(obs.temp[0])].position.X + (Convert.ToInt32(obs.temp[3]) / 2)) + (Math.Cos(MathHelper.ToRadians(obs.tempfloat[0])) * ((Convert.ToInt32(obs.temp[3]) / 2) + Convert.ToInt32(obs.temp[1])))) - (Convert.ToInt32(obs.temp[3]) / 2));
+                                obs.position.Y = (float) (((this.obstacles[Convert.ToInt32(obs.temp[0])].position.Y + (Convert.ToInt32(obs.temp[3]) / 2)) + (Math.Sin(MathHelper.ToRadians(obs.tempfloat[0])) * ((Convert.ToInt32(obs.temp[3]) / 2) + Convert.ToInt32(obs.temp[1])))) - (Convert.ToInt32(obs.temp[3]) / 2));
                                 if (Convert.ToInt32(obs.temp[4]) == 0)
                                 {
                                     obs.tempfloat[0] += (float) Convert.ToDouble(obs.temp[2]);
@@ -2889,7 +2889,7 @@ namespace Prova
                                 break;
                         }
                     }
-                    foreach (Prova.smokeobj puff in this.smoke)
+                    foreach (smokeobj puff in this.smoke)
                     {
                         if (puff.right)
                         {
