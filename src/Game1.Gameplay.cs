@@ -92,7 +92,7 @@ namespace Prova
                 if (animt.active) {
                     if (animt.animate) {
                         if (framestep % animt.updateframe == 0) { animt.animation.X += 1f; if (animt.animation.X > animt.sprite.Width / 32 - 1) animt.animation.X = 0; }
-                        if (!animt.cacca) { if (camera2d.getRenderPos(animt.position, zoom).X > 40f * zoom * -1 && camera2d.getRenderPos(animt.position, zoom).X < larg) { if (camera2d.getRenderPos(animt.position, zoom).Y > (40 + animt.sprite.Height) * zoom * -1 && camera2d.getRenderPos(animt.position, zoom).Y < alt) { spriteBatch.Draw(animt.sprite, camera2d.getRenderPos(animt.position, zoom), new Rectangle((int)(32 * animt.animation.X), 0, 32, animt.sprite.Height), Color.White, MathHelper.ToRadians(animt.rotation), new Vector2(9f, 26f), zoom, SpriteEffects.None, 0f); } } }
+                        if (!animt.wholeimage) { if (camera2d.getRenderPos(animt.position, zoom).X > 40f * zoom * -1 && camera2d.getRenderPos(animt.position, zoom).X < larg) { if (camera2d.getRenderPos(animt.position, zoom).Y > (40 + animt.sprite.Height) * zoom * -1 && camera2d.getRenderPos(animt.position, zoom).Y < alt) { spriteBatch.Draw(animt.sprite, camera2d.getRenderPos(animt.position, zoom), new Rectangle((int)(32 * animt.animation.X), 0, 32, animt.sprite.Height), Color.White, MathHelper.ToRadians(animt.rotation), new Vector2(9f, 26f), zoom, SpriteEffects.None, 0f); } } }
                         else { spriteBatch.Draw(animt.sprite, camera2d.getRenderPos(animt.position, zoom), new Rectangle(0, 0, animt.sprite.Width, animt.sprite.Height), Color.White, MathHelper.ToRadians(animt.rotation), new Vector2(9f, 26f), zoom, SpriteEffects.None, 0f); }
                     }
                 }
@@ -107,7 +107,7 @@ namespace Prova
                 }
 
                 foreach (Events evv in eventi) {
-                    spriteBatch.Draw(eventlol, camera2d.getRenderPos(evv.position, zoom), new Rectangle(0, 0, 32, 32), Color.White, 0f, new Vector2(0, 0), zoom, SpriteEffects.None, 0f);
+                    spriteBatch.Draw(eventtex, camera2d.getRenderPos(evv.position, zoom), new Rectangle(0, 0, 32, 32), Color.White, 0f, new Vector2(0, 0), zoom, SpriteEffects.None, 0f);
                 }
                 if(editor) if (eventi.Length != 0) { for (int i = 0; i < eventi.Length; i++) spriteBatch.DrawString(font, Convert.ToString(i), camera2d.getRenderPos(eventi[i].position, zoom), Color.Black); }
             }

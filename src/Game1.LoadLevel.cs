@@ -370,7 +370,7 @@ namespace Prova
                             anim[indexanim].rotation = (float)Convert.ToDouble(conf);
                             lineerror++;
                             conf = leggi.ReadLine();
-                            anim[indexanim].cacca = Convert.ToBoolean(conf);
+                            anim[indexanim].wholeimage = Convert.ToBoolean(conf);
                             lineerror++;
                             conf = leggi.ReadLine();
                             if (conf == "true")
@@ -675,13 +675,13 @@ namespace Prova
 
         public void loadoptions()
         {
-            TextReader canredirect = new StreamReader("cfg.txt");
-            shaderversion = Convert.ToInt32(canredirect.ReadLine());
-            postprocessing = Convert.ToInt32(canredirect.ReadLine());
-            fullscreen = Convert.ToInt32(canredirect.ReadLine());
-            larg = Convert.ToInt32(canredirect.ReadLine());
-            alt = Convert.ToInt32(canredirect.ReadLine());
-            if (Convert.ToInt32(canredirect.ReadLine()) == 1)
+            TextReader leggi = new StreamReader("cfg.txt");
+            shaderversion = Convert.ToInt32(leggi.ReadLine());
+            postprocessing = Convert.ToInt32(leggi.ReadLine());
+            fullscreen = Convert.ToInt32(leggi.ReadLine());
+            larg = Convert.ToInt32(leggi.ReadLine());
+            alt = Convert.ToInt32(leggi.ReadLine());
+            if (Convert.ToInt32(leggi.ReadLine()) == 1)
             {
                 sedicinoni = true;
             }
@@ -689,7 +689,7 @@ namespace Prova
             {
                 sedicinoni = false;
             }
-            canredirect.Close();
+            leggi.Close();
         }
 
         public void editorshow() //Mostra il palnet attuale
@@ -714,7 +714,7 @@ namespace Prova
                             frameanimtemp = 0;
                         }
                     }
-                    if (!tempcacca)
+                    if (!tempwholeimage)
                     {
                         spriteBatch.Draw(tempanim, camera2d.getRenderPos(new Vector2(pgposition.X - 16, pgposition.Y - 32), zoom), new Rectangle(32 * frameanimtemp, 0, 32, tempanim.Height), Color.White, MathHelper.ToRadians(rotanimtemp), new Vector2(0, 0), zoom, SpriteEffects.None, 0);
                     }

@@ -51,7 +51,7 @@ namespace Prova
                 avanzamento.WriteLine("true");
                 avanzamento.WriteLine(Convert.ToString(Convert.ToInt32(d.updateframe)));
                 avanzamento.WriteLine(Convert.ToString(Convert.ToInt32(d.rotation)));
-                avanzamento.WriteLine(Convert.ToString(d.cacca));
+                avanzamento.WriteLine(Convert.ToString(d.wholeimage));
                 avanzamento.WriteLine("true");
             }
             foreach (obstacle f in obstacles)
@@ -190,7 +190,7 @@ namespace Prova
         {
             cue.Stop(AudioStopOptions.Immediate);
         }
-        public Cue stop1(string Name)
+        public Cue Stop(string Name)
         {
             Cue cue = cues.ContainsKey(Name) ? cues[Name] : soundBank.GetCue(Name);
             cue.Stop(AudioStopOptions.Immediate);

@@ -1137,7 +1137,7 @@ namespace Prova
                         if (keyboard.IsKeyDown(Keys.F4))
                         {
                             this.riqposition = new Vector2(165f, 2f);
-                            this.tempcacca = false;
+                            this.tempwholeimage = false;
                             this.open.Filter = "png (*.png)|*.png|dds (*.dds)|*.dds";
                             if (this.open.ShowDialog() == DialogResult.Cancel)
                             {
@@ -1151,7 +1151,7 @@ namespace Prova
                                 this.animname = this.open.FileName.Split(new char[] { '\\', '/' });
                                 if (File.Exists(this.open.FileName + ".dat"))
                                 {
-                                    this.tempcacca = true;
+                                    this.tempwholeimage = true;
                                 }
                             }
                         }
@@ -1490,7 +1490,7 @@ namespace Prova
                                             this.anim[idx].active = this.animtemp[idx].active;
                                             this.anim[idx].position = this.animtemp[idx].position;
                                             this.anim[idx].path = this.animtemp[idx].path;
-                                            this.anim[idx].cacca = this.animtemp[idx].cacca;
+                                            this.anim[idx].wholeimage = this.animtemp[idx].wholeimage;
                                         }
                                         this.anim[this.anim.Length - 1] = new animobj();
                                         this.anim[this.anim.Length - 1].position = this.pgposition;
@@ -1501,7 +1501,7 @@ namespace Prova
                                         this.anim[this.anim.Length - 1].animation = Vector3.Zero;
                                         this.anim[this.anim.Length - 1].sprite = this.tempanim;
                                         this.anim[this.anim.Length - 1].path = @"content\graphics\anim\" + this.animname[this.animname.Length - 1];
-                                        this.anim[this.anim.Length - 1].cacca = this.tempcacca;
+                                        this.anim[this.anim.Length - 1].wholeimage = this.tempwholeimage;
                                         break;
 
                                     case 4:
@@ -2498,7 +2498,7 @@ namespace Prova
                                             }
                                             if (evt.text == "false")
                                             {
-                                                this.stop1("rain");
+                                                this.Stop("rain");
                                                 this.canrain = false;
                                             }
                                             if (evt.canpassev)

@@ -94,7 +94,7 @@ namespace Prova
 
         bool grassvisible=true;
 
-        Texture2D eventlol;
+        Texture2D eventtex;
 
        
         Texture2D alonelogo;
@@ -172,7 +172,7 @@ namespace Prova
 
         #region Tempo
 
-        bool tempcacca=false;
+        bool tempwholeimage=false;
 
         int blurvalue;
         Vector2 windt;
@@ -617,7 +617,7 @@ namespace Prova
             shaded = Content.Load<Texture2D>("graphics\\shaded");
 
 
-            eventlol = Content.Load<Texture2D>("graphics\\events");
+            eventtex = Content.Load<Texture2D>("graphics\\events");
 
             alonelogo = Content.Load<Texture2D>("graphics\\alonelogo");
 

@@ -12,7 +12,7 @@ namespace Prova
         public bool animate = true;
         public int updateframe = 1;
         public float rotation = 0;
-        public bool cacca = false;
+        public bool wholeimage = false;
         public bool active = true;
     }
 }
