@@ -512,8 +512,7 @@ namespace Prova
                     if (this.ii > 15)
                     {
                         this.ii = 0;
-                        string[] pieces = new string[] { this.framestepstring, " > ", Convert.ToString(this.framestep) };
-                        this.framestepstring = string.Concat(pieces);
+                        this.framestepstring = this.framestepstring + " > " + Convert.ToString(this.framestep);
                     }
                 }
                 if (keyboard.IsKeyDown(Keys.R) && !this.form.Visible)
@@ -669,8 +668,7 @@ namespace Prova
                                     this.canedit = false;
                                     this.timeidle = 0;
                                     StreamReader reader = new StreamReader(@"content/save.dat");
-                                    string line = "";
-                                    line = reader.ReadLine();
+                                    string line = reader.ReadLine();
                                     this.loadlevel(line);
                                     line = reader.ReadLine();
                                     this.totsecret = Convert.ToInt32(line);
@@ -1148,7 +1146,7 @@ namespace Prova
                                 this.selected = 3;
                                 this.tempanim = Texture2D.FromFile(base.GraphicsDevice, this.open.FileName);
                                 Directory.SetCurrentDirectory(Application.StartupPath);
-                                this.animname = this.open.FileName.Split(new char[] { '\\', '/' });
+                                this.animname = this.open.FileName.Split('\\', '/');
                                 if (File.Exists(this.open.FileName + ".dat"))
                                 {
                                     this.tempwholeimage = true;
@@ -2267,7 +2265,7 @@ namespace Prova
                                             this.alphatext = 0;
                                             evt.framestart = this.framestep;
                                             evt.frameend = this.framestep + evt.duration;
-                                            this.tempstring = evt.text.Split(new char[] { '/' });
+                                            this.tempstring = evt.text.Split('/');
                                             this.animation.Z = Convert.ToInt32(this.tempstring[0]);
                                             this.animation.X = Convert.ToInt32(this.tempstring[1]);
                                             if (evt.canpassev)
@@ -2307,7 +2305,7 @@ namespace Prova
                                             this.alphatext = 0;
                                             evt.framestart = this.framestep;
                                             evt.frameend = this.framestep + evt.duration;
-                                            this.tempstring = evt.text.Split(new char[] { '/' });
+                                            this.tempstring = evt.text.Split('/');
                                             this.cameratopoint = true;
                                             this.camerapp.X = (float) Convert.ToDouble(this.tempstring[0]);
                                             this.camerapp.Y = (float) Convert.ToDouble(this.tempstring[1]);
@@ -2333,7 +2331,7 @@ namespace Prova
                                             this.rotplanet = false;
                                             this.animation.Z = 5f;
                                             this.animation.X = 2f;
-                                            this.tempstring = evt.text.Split(new char[] { '/' });
+                                            this.tempstring = evt.text.Split('/');
                                             this.pgposition.X = (float) Convert.ToDouble(this.tempstring[0]);
                                             this.pgposition.Y = (float) Convert.ToDouble(this.tempstring[1]);
                                             if (evt.canpassev)
@@ -2448,7 +2446,7 @@ namespace Prova
                                             this.fly = true;
                                             this.animation.Z = 5f;
                                             this.animation.X = 2f;
-                                            this.tempstring = evt.text.Split(new char[] { '/' });
+                                            this.tempstring = evt.text.Split('/');
                                             this.positiondot.X = (float) Convert.ToDouble(this.tempstring[0]);
                                             this.positiondot.Y = (float) Convert.ToDouble(this.tempstring[1]);
                                             this.movefloat = Convert.ToInt32(this.tempstring[2]);
@@ -2617,7 +2615,7 @@ namespace Prova
                                             this.alphatext = 0;
                                             evt.framestart = this.framestep;
                                             evt.frameend = this.framestep + evt.duration;
-                                            this.tempstring = evt.text.Split(new char[] { '/' });
+                                            this.tempstring = evt.text.Split('/');
                                             this.fadeshader = true;
                                             if (evt.canpassev)
                                             {
@@ -2638,15 +2636,14 @@ namespace Prova
                                             this.alphatext = 0;
                                             evt.framestart = this.framestep;
                                             evt.frameend = this.framestep + evt.duration;
-                                            this.tempstring = evt.text.Split(new char[] { '/' });
-                                            int idx = 0;
-                                            for (; idx < this.tempstring.Length; idx++)
+                                            this.tempstring = evt.text.Split('/');
+                                            for (int idx = 0; idx < this.tempstring.Length; idx++)
                                             {
                                                 if (this.tempstring[idx] == "null")
                                                 {
                                                     break;
                                                 }
-                                                this.tempstring1 = this.tempstring[idx].Split(new char[] { ',' });
+                                                this.tempstring1 = this.tempstring[idx].Split(',');
                                                 this.tempplanets = this.planets;
                                                 this.planets = new planetsobj[this.tempplanets.Length + 1];
                                                 this.tempplanetdependencies = this.planetdependencies;
